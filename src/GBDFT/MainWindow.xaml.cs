@@ -40,6 +40,19 @@ public partial class MainWindow : Window {
 	public static extern void gb_outp(uint Port, byte DataValue);
 
 	/// <summary>
+	/// GetModuleHandle
+	/// </summary>
+	/// <param name="lpModuleName">module</param>
+	/// <returns>handle</returns>
+	[DllImport("kernel32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetModuleHandleW")]
+	public static extern nint GetModuleHandle(string lpModuleName);
+
+	/// <summary>
+	/// 起動時にコピーしたか
+	/// </summary>
+	private bool _YccCopied = false;
+
+	/// <summary>
 	/// 起動
 	/// </summary>
 	public MainWindow() {
@@ -49,6 +62,10 @@ public partial class MainWindow : Window {
 	}
 
 	private void MainWindow_Closing(object? sender, CancelEventArgs? e) {
+		if(this._YccCopied == false) {
+			return;
+		}
+		NativeLibrary.Free(GetModuleHandle(TXT_DLL_YCC));
 		this.DeleteFile(TXT_DLL_YCC);
 	}
 
@@ -82,7 +99,10 @@ public partial class MainWindow : Window {
 
 		_Path = Path.Combine(_Dir, resourceFileName);
 		if(File.Exists(_Path)) {
-			File.Delete(_Path);
+			try {
+				File.Delete(_Path);
+			} catch(UnauthorizedAccessException) {
+			}
 			return;
 		}
 	}
@@ -119,6 +139,7 @@ public partial class MainWindow : Window {
 				var _Bytes = new byte[_SrcStream.Length];
 				_ = _SrcStream.Read(_Bytes, 0, _Bytes.Length);
 				File.WriteAllBytes(_Path, _Bytes);
+				this._YccCopied = true;
 				_ReturnCode = true;
 			} else {
 				_ReturnCode = false;
