@@ -32,11 +32,11 @@ public partial class MainWindow : Window {
 	public static extern bool SHGetSpecialFolderPath(nint hwndOwner, [Out] StringBuilder lpszPath, int nFolder, bool fCreate);
 
 	/// <summary>
-	/// YccDllWrapper.gb_outp
+	/// gb_outp
 	/// </summary>
 	/// <param name="Port">Port</param>
 	/// <param name="DataValue">Data</param>
-	[DllImport("yccV3.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = true, PreserveSig = true, SetLastError = false)]
+	[DllImport(TXT_DLL_YCC, CallingConvention = CallingConvention.Cdecl, ExactSpelling = true)]
 	public static extern void gb_outp(uint Port, byte DataValue);
 
 	/// <summary>
@@ -151,7 +151,7 @@ public partial class MainWindow : Window {
 
 	private string RetrieveSystemDirectory() {
 		StringBuilder sb = new(260);
-		_ = SHGetSpecialFolderPath(IntPtr.Zero, sb, 41, false);
+		_ = SHGetSpecialFolderPath(IntPtr.Zero, sb, (int)Environment.SpecialFolder.SystemX86, false);
 
 		return sb.ToString();
 	}
