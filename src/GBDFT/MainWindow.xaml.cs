@@ -73,7 +73,7 @@ public partial class MainWindow : Window {
 		gb_outp(0x80, 0xDD); gb_outp(0x60, 0xED); gb_outp(0x60, 0x01); gb_outp(0x80, 0x22);
 	}
 
-	private void Unark_Click(object sender, RoutedEventArgs e) {
+	private void Unpark_Click(object sender, RoutedEventArgs e) {
 		gb_outp(0x60, 0xED); gb_outp(0x60, 0x00);
 	}
 
